@@ -1,0 +1,30 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class rampDownParticle : MonoBehaviour
+{
+    public rampDownParticle()
+    {
+        rampDownTime = 1;
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+        if (!(delayTime + delayPlusTime <= 0))
+            delayTime -= Time.deltaTime;
+        if (!(delayTime + delayPlusTime > 0))
+        {
+            rampDownTime -= Time.deltaTime;
+            if (!(rampDownTime >= 0))
+                rampDownTime = 0;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}
