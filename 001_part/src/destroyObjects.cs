@@ -3,6 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public partial class destroyObjects : MonoBehaviour
 {
+    public Transform destroyPosition;
+
     public destroyObjects()
     {
     }

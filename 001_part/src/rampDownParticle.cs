@@ -3,6 +3,10 @@ using UnityEngine;
 [System.Serializable]
 public partial class rampDownParticle : MonoBehaviour
 {
+    public float delayTime;
+    public float delayPlusTime;
+    public float rampDownTime;
+
     public rampDownParticle()
     {
         rampDownTime = 1;
