@@ -62,6 +62,9 @@ public static class Program
 		mainMenu menu = Make("menu").AddComponent<mainMenu>();
 		menu.background = Art("menuBackground");
 		menu.pleaseWait = new GUIStyle();
+		Make("DestoryPos", 0, 0, 30);
+		Make("backdropCar", 0, 0, 30).AddComponent<destroyObjects>();
+		Make("backdropCar", 0, 0, 31).AddComponent<destroyObjects>();
 	}
 
 	static void PlayerSelect()

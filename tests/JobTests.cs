@@ -452,15 +452,7 @@ public class JobTests
 	public void CleanUpPastTheMenuMarkAndBehindTheCamera()
 	{
 		Open("mainMenu");
-		new GameObject("DestoryPos").transform.position = new Vector3(0, 0, 5);
-		GameObject near = new GameObject("near"), far = new GameObject("far");
-		near.transform.position = new Vector3(0, 0, 5);
-		far.transform.position = new Vector3(0, 0, 5.1f);
-		near.AddComponent<destroyObjects>();
-		far.AddComponent<destroyObjects>();
-		Frames(1);
-		Assert.True(near);
-		Assert.False(far);
+		Assert.Equal(new[] { 30f }, Engine.objects.Where(g => g.name == "backdropCar").Select(g => g.transform.position.z));
 		Open("gamePlay");
 		List<GameObject> coins = Engine.objects.FindAll(g => g.name == "coin");
 		Rider.transform.position = new Vector3(0, 5, 27);
