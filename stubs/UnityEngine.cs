@@ -240,12 +240,12 @@ namespace UnityEngine
 	{
 		public static GUISkin skin;
 		public static int depth;
-		public static bool Button(Rect r, string text, GUIStyle style = null) { return Draw("Button", r, text) && Engine.click.HasValue && r.Contains(Engine.click.Value); }
+		public static bool Button(Rect r, string text, GUIStyle style = null) { Draw("Button", r, text); return Engine.click.HasValue && r.Contains(Engine.click.Value); }
 		public static bool Button(Rect r, Texture image, GUIStyle style = null) { return Button(r, image ? image.name : "", style); }
 		public static void Box(Rect r, string text, GUIStyle style = null) { Draw("Box", r, text); }
 		public static void Box(Rect r, Texture image, GUIStyle style = null) { Draw("Box", r, image ? image.name : ""); }
 		public static void DrawTexture(Rect r, Texture image) { Draw("Texture", r, image ? image.name : ""); }
-		static bool Draw(string kind, Rect r, string text) { Engine.drawn.Add(kind + " " + r + " " + text); return true; }
+		static void Draw(string kind, Rect r, string text) { Engine.drawn.Add(kind + " " + r + " " + text); }
 	}
 
 	public class GUIStyle { }
@@ -273,7 +273,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		static float Clamp01(float t) { return Math.Max(0, Math.Min(1, t)); }
+		internal static float Clamp01(float t) { return Math.Max(0, Math.Min(1, t)); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float LerpAngle(float a, float b, float t) { return a + (((b - a) % 360 + 540) % 360 - 180) * Clamp01(t); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
@@ -301,7 +301,7 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static float Distance(Vector3 a, Vector3 b) { Vector3 d = a - b; return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z); }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Math.Max(0, Math.Min(1, t)); }
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
 		public override string ToString() { return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")"; }
 	}
 
