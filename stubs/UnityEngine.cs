@@ -102,12 +102,12 @@ namespace UnityEngine
 
 		static void Collide()
 		{
-			List<GameObject> bodies = Live().Where(g => g.GetComponent<Collider>()).ToList();
+			List<Collider> bodies = Live().Select(g => g.GetComponent<Collider>()).Where(c => c).ToList();
 			for (int i = 0; i < bodies.Count; i++)
 				for (int j = i + 1; j < bodies.Count; j++)
 				{
-					GameObject a = bodies[i], b = bodies[j];
-					Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+					Collider ca = bodies[i], cb = bodies[j];
+					GameObject a = ca.gameObject, b = cb.gameObject;
 					Vector3 d = a.transform.position - b.transform.position, s = ca.size + cb.size;
 					if (Math.Abs(d.x) * 2 >= s.x || Math.Abs(d.y) * 2 >= s.y || Math.Abs(d.z) * 2 >= s.z) { touching.Remove((a, b)); continue; }
 					if (!touching.Add((a, b))) continue;
