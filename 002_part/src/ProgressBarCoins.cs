@@ -50,7 +50,7 @@ public class ProgressBarCoins : MonoBehaviour
         if (isApply)
             
         {
-            totalProgress = Mathf.LerpAngle(totalProgress, currentProgress, Time.deltaTime*persentFactor);
+            totalProgress = Mathf.Lerp(totalProgress, currentProgress, Time.deltaTime*persentFactor);
             if (totalProgress >= persentFactor * 100 - 10)
             {
                 totalProgress = 0;
