@@ -88,6 +88,7 @@ public static class Program
 		rider.rockets = Make("rockets", 0, 0, -1, player, false);
 		rider.shield = Make("shield", 0, 0, 0, player, false);
 		rider.body = Make("body", 0, 0.5f, 0, player);
+		rider.normalSpeed = engine.clip;
 		rider.crash = Sound("crash");
 		rider.bodyIns = Make("ragdoll", active: false);
 		rider.bodyIns.AddComponent<Rigidbody>();

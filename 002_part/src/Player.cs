@@ -44,6 +44,7 @@ public class Player : MonoBehaviour
         GM.dead = false;
         GM.pause = false;
         transform.eulerAngles = rotForSave;
+        GetComponent<AudioSource>().clip = normalSpeed;
         GetComponent<AudioSource>().loop = true;
         cheat = true;
         shield.SetActive(true);
