@@ -258,6 +258,8 @@ public class JobTests
 	public void CoinIsPickedUpOnceWithSoundFireworksAndProgress()
 	{
 		Ride();
+		// A wide bar: one coin adds 250 pixels to the fill.
+		Get<ProgressBarCoins>("ProgressBar").EmptyProgressPosition.width = 1000;
 		GameObject coin = Engine.objects.Find(g => g.name == "coin");
 		Input.held.Add(KeyCode.UpArrow);
 		while (Manager.gems == 0) Frames(1);
@@ -266,7 +268,7 @@ public class JobTests
 		Frames(30);
 		Assert.Equal(1, Manager.gems);
 		Assert.True(coin.transform.position.y > 0);
-		Assert.True(Get<GUITexture>("fillProgress").pixelInset.width > 0);
+		Assert.InRange(Get<GUITexture>("fillProgress").pixelInset.width, 240, 250);
 		Frames(31);
 		Assert.Null(GameObject.Find("fireworks(Clone)"));
 		Assert.False(coin);
@@ -318,6 +320,7 @@ public class JobTests
 		Assert.True(Rider.shield.activeSelf);
 		float z = Rider.transform.position.z;
 		Frames(60);
+		Assert.StartsWith("sound engine", log.Last());
 		Assert.True(Rider.transform.position.z > z + 5);
 		Assert.True(Rider.shield.activeSelf);
 	}
