@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static Action<string> Log = Console.WriteLine;
 		public static Vector2? click;
 		public static bool quit;
-		public static DateTime started = DateTime.Now;
 		internal static string next;
 		static List<(Object target, float at)> doomed = new List<(Object target, float at)>();
 		static List<(MonoBehaviour owner, IEnumerator routine, float at)> routines = new List<(MonoBehaviour owner, IEnumerator routine, float at)>();
@@ -32,7 +31,7 @@ namespace UnityEngine
 			doomed.Clear(); routines.Clear(); touching.Clear(); drawn.Clear(); PlayerPrefs.DeleteAll();
 			Input.held.Clear(); Input.released.Clear(); Input.axes.Clear(); Input.touchCount = 0; Input.acceleration = new Vector3();
 			Time.time = 0; Time.timeScale = 1; AudioListener.pause = false; Application.loadedLevel = 0;
-			Application.platform = RuntimePlatform.LinuxPlayer; click = null; next = null; quit = false; started = DateTime.Now;
+			Application.platform = RuntimePlatform.LinuxPlayer; click = null; next = null; quit = false;
 		}
 
 		public static void Load(string name)
@@ -195,7 +194,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime, time, timeScale = 1;
-		public static float realtimeSinceStartup { get { return (float)(DateTime.Now - Engine.started).TotalSeconds; } }
 	}
 
 	public enum KeyCode { UpArrow, Escape }

@@ -20,6 +20,7 @@ public class JobTests
 		Program.Register();
 		Engine.Reset();
 		Engine.Log = log.Add;
+		mainMenu.adsStarted = false;
 	}
 
 	static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
@@ -84,7 +85,7 @@ public class JobTests
 	{
 		PlayerPrefs.SetInt("gems", 4);
 		PlayerPrefs.SetInt("hScore", 70);
-		Engine.started = DateTime.Now.AddSeconds(-11);
+		mainMenu.adsStarted = true;
 		Open("mainMenu");
 		Assert.Equal(70, PlayerPrefs.GetInt("hScore"));
 		Assert.False(PlayerPrefs.HasKey("playerNum"));

@@ -17,6 +17,7 @@ public class mainMenu : MonoBehaviour {
 	private AudioPlayer audioPlayer;
 	private GameObject bg;
 	private bool exitAd;
+	public static bool adsStarted;
 	Rect bgRect = new Rect(-Screen.width/2,-Screen.height/2, Screen.width,Screen.height);
 	void Start () {
 		if (audioPlayer == null)
@@ -34,10 +35,11 @@ public class mainMenu : MonoBehaviour {
 			PlayerPrefs.SetString("bike3", "lock");
 		}
 
-		// Less than 10 seconds since launch counts as the first menu visit, so ad units are set up
-		// once. Later visits show an interstitial instead.
-		if (Time.realtimeSinceStartup < 10)
+		// The first menu visit of a run sets up the ad units once. Later visits show an interstitial
+		// instead.
+		if (!adsStarted)
 		{	
+		adsStarted = true;
 		NewAdmob.Admob.BannerStart("YOUR_ADMOB_BANNER_UNIT_ID");
 		NewAdmob.Admob.InterstitialStart("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
 		}
