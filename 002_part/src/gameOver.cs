@@ -43,6 +43,7 @@ public class gameOver : MonoBehaviour {
 		score = PlayerPrefs.GetInt("score");
 		hScore = PlayerPrefs.GetInt("hScore");
 		gems = PlayerPrefs.GetInt("gems");
+		xp = PlayerPrefs.GetFloat("xp");
 
 
 		sw = Screen.width;
