@@ -279,6 +279,8 @@ public class JobTests
 	public void GemPitchClimbsThenResetsAndAFullBarPlaysItsAnimation()
 	{
 		Ride();
+		// Paused, so that the rider picks up no coin of the track.
+		Key(KeyCode.Escape);
 		for (int i = 0; i < 7; i++) Manager.sendGem(new Vector3());
 		Assert.Equal(new[] { "1.1", "1.2", "1.3", "1.4", "1.5", "1", "1.1" }, log.Where(l => l.StartsWith("sound gem")).Select(l => l.Substring(10)));
 		Assert.Equal(7, Manager.gems);
@@ -286,6 +288,8 @@ public class JobTests
 		while (GameObject.Find("fullAnimation(Clone)") == null && frames++ < 200) Frames(1);
 		Assert.True(frames < 200);
 		Assert.Equal(Camera.main.transform, GameObject.Find("fullAnimation(Clone)").transform.parent);
+		Frames(120);
+		Assert.Equal(0, Get<GUITexture>("fillProgress").pixelInset.width);
 	}
 
 	[Fact]

@@ -54,6 +54,8 @@ public class ProgressBarCoins : MonoBehaviour
             if (totalProgress >= persentFactor * 100 - 10)
             {
                 totalProgress = 0;
+                totalCoins = 0;
+                currentProgress = 0;
                 ShowAnimation();
             }
             FullProgressPosition.width = totalProgress;
