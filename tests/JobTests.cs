@@ -323,6 +323,7 @@ public class JobTests
 		Assert.False(GM.dead);
 		Assert.True(Rider.body.activeSelf);
 		Assert.True(Rider.shield.activeSelf);
+		Assert.Equal(1, Time.timeScale);
 		float z = Rider.transform.position.z;
 		Frames(60);
 		Assert.StartsWith("sound engine", log.Last());

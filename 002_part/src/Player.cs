@@ -45,6 +45,7 @@ public class Player : MonoBehaviour
         GM.pause = false;
         transform.eulerAngles = rotForSave;
         GetComponent<AudioSource>().clip = normalSpeed;
+        Time.timeScale = 1;
         GetComponent<AudioSource>().loop = true;
         cheat = true;
         shield.SetActive(true);
