@@ -1,13 +1,8 @@
 using UnityEngine;
 
-[System.Serializable]
-public partial class destroyObjects : MonoBehaviour
+public class destroyObjects : MonoBehaviour
 {
     public Transform destroyPosition;
-
-    public destroyObjects()
-    {
-    }
 
     public virtual void Start()
     {
@@ -21,14 +16,10 @@ public partial class destroyObjects : MonoBehaviour
     {
         if (Application.loadedLevel == 0)
         {
-            if (!(transform.position.z <= destroyPosition.position.z))
+            if (transform.position.z > destroyPosition.position.z)
                 Destroy(this.gameObject);
         }
-        else if (!(transform.position.z >= destroyPosition.position.z - 3))
+        else if (transform.position.z < destroyPosition.position.z - 3)
             Destroy(this.gameObject);
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-[System.Serializable]
-public partial class rampDownParticle : MonoBehaviour
+public class rampDownParticle : MonoBehaviour
 {
     public float delayTime;
     public float delayPlusTime;
@@ -18,17 +17,13 @@ public partial class rampDownParticle : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!(delayTime + delayPlusTime <= 0))
+        if (delayTime + delayPlusTime > 0)
             delayTime -= Time.deltaTime;
-        if (!(delayTime + delayPlusTime > 0))
+        if (delayTime + delayPlusTime <= 0)
         {
             rampDownTime -= Time.deltaTime;
-            if (!(rampDownTime >= 0))
+            if (rampDownTime < 0)
                 rampDownTime = 0;
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }
