@@ -85,11 +85,10 @@ void OnGUI () {
 public void playSound(string sound) {
 		// Only a saved 1 plays anything; unrecognized sound names do nothing.
 		if (PlayerPrefs.GetInt ("audioLis")== 1) {
-			GameObject other = playerO ;
 			switch(sound) {
 			case "button":
-				other.GetComponent<AudioSource>().clip = buttonSound;
-				other.GetComponent<AudioSource>().Play();
+				playerO.GetComponent<AudioSource>().clip = buttonSound;
+				playerO.GetComponent<AudioSource>().Play();
 				break;
 			}			
 		}

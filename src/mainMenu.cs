@@ -21,7 +21,7 @@ public class mainMenu : MonoBehaviour {
 	Rect bgRect = new Rect(-Screen.width/2,-Screen.height/2, Screen.width,Screen.height);
 	void Start () {
 		if (audioPlayer == null)
-				audioPlayer = GameObject.Find ("AudioPlayer").GetComponent (typeof(AudioPlayer)) as AudioPlayer;
+				audioPlayer = GameObject.Find ("AudioPlayer").GetComponent<AudioPlayer>();
 					
 		Time.timeScale = 1;
 		// Only GM writes gems, so this block repeats on each menu load until a run has ended.
