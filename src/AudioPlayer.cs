@@ -23,7 +23,7 @@ void Awake () {
 			
 
 	
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// Stored 1 means sound on, 0 muted; a first run saves 1.
 		if(PlayerPrefs.HasKey("audioLis")){
 		audioLis = PlayerPrefs.GetInt("audioLis");

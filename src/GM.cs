@@ -56,8 +56,7 @@ public class GM : MonoBehaviour
 		gemsGUI.currentValue = gems.ToString();
 		scoreGUI.currentValue = score.ToString();
 		
-		// -1 stops the screen from dimming during play.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		player = GameObject.FindGameObjectWithTag("Player");
 		
 		faderScreen.x = -Screen.width/1.995f;

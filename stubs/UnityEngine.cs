@@ -222,6 +222,8 @@ namespace UnityEngine
 
 	public static class Screen { public static int width, height, sleepTimeout; }
 
+	public static class SleepTimeout { public const int NeverSleep = -1; }
+
 	public static class PlayerPrefs
 	{
 		public static SortedDictionary<string, object> values = new SortedDictionary<string, object>();
