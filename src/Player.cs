@@ -6,7 +6,7 @@ public class Player : MonoBehaviour
     public float speedo = 20;
     public int gears = 1;
     public float gearFactor = 2;
-    private Vector3 myPos;
+    private Vector3 velocity;
     private Vector3 smoothSideMov;
     public AudioClip normalSpeed, highSpeed, crash;
     [SerializeField]
@@ -23,7 +23,7 @@ public class Player : MonoBehaviour
     public GameObject fireExp;
     void Start()
     {
-        myPos.z = speed;
+        velocity.z = speed;
         speedoMeter = GameObject.Find("SpeedoMeter").GetComponent<speedo>();
         if (PlayerPrefs.GetInt("audioLis") == 1)
         {
@@ -69,12 +69,12 @@ public class Player : MonoBehaviour
             {
                 if (!GM.pause)
                 {
-                    myPos.z = speed;
+                    velocity.z = speed;
                     speedoMeter.speed = speedo;
                     if(Application.platform != RuntimePlatform.Android)
                     {
                         // keybord //
-                        transform.Translate(myPos * Time.deltaTime);
+                        transform.Translate(velocity * Time.deltaTime);
                         if (Input.GetKey(KeyCode.UpArrow))
                         {
                             speed = 15;
@@ -128,7 +128,7 @@ public class Player : MonoBehaviour
                             rareTyre.transform.Rotate(new Vector3(0, 0, -speed / 5));
 
                         }
-                        myPos.x = -Input.GetAxis("Horizontal") * 3;
+                        velocity.x = -Input.GetAxis("Horizontal") * 3;
                         smoothSideMov.z = Mathf.LerpAngle(smoothSideMov.z, Input.GetAxis("Horizontal") * speed, Time.deltaTime * speed);
                         smoothSideMov.y = Mathf.LerpAngle(smoothSideMov.y, -Input.GetAxis("Horizontal") * speed, Time.deltaTime * speed);
 
@@ -137,7 +137,7 @@ public class Player : MonoBehaviour
                     else
                     {
                         // touch // 
-                        transform.Translate(myPos * Time.deltaTime);
+                        transform.Translate(velocity * Time.deltaTime);
                         if (Input.touchCount == 1 || Input.touchCount == 2)
                         {
                             speed = 15;
@@ -192,7 +192,7 @@ public class Player : MonoBehaviour
                         smoothSideMov.z = Mathf.LerpAngle(smoothSideMov.z, -z * 35, Time.deltaTime * 4.5f);
                         transform.eulerAngles = smoothSideMov;
 
-                        myPos.x = z * 5;
+                        velocity.x = z * 5;
                     }
 
                 }

@@ -10,7 +10,7 @@ public class collectCoin : MonoBehaviour {
 	private GameObject player;
 	private GameObject gm;
 	private float distance;
-	private bool far = false;
+	private bool collected = false;
 	private Vector3 destroyPosition;
 	private bool destroy = false;
 	
@@ -27,10 +27,10 @@ public class collectCoin : MonoBehaviour {
 		transform.position = destroyPosition;
 		}
 		distance = Vector3.Distance(player.transform.position, transform.position);
-		// The far flag makes the pickup fire only once, because the coin stays in range for
+		// The collected flag makes the pickup fire only once, because the coin stays in range for
 		// several frames after contact.
-		if (distance < 0.3f && far == false) {
-			far = true;
+		if (distance < 0.3f && collected == false) {
+			collected = true;
 			//подпрыгивает
 			gm.GetComponent<GM>().sendGem(transform.position);
 			destroyPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z+3);

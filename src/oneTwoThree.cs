@@ -7,7 +7,7 @@ public class oneTwoThree : MonoBehaviour
     public GUIText guiT;
     public int time;
     public static bool isGo = false;
-    float fl = 1;
+    float clock = 1;
     // Use this for initialization
     void Start()
     {
@@ -20,8 +20,8 @@ public class oneTwoThree : MonoBehaviour
     {
         if (!isGo)
         {
-            fl += Time.deltaTime;
-            time = Mathf.RoundToInt(fl); // 1,2,3
+            clock += Time.deltaTime;
+            time = Mathf.RoundToInt(clock); // 1,2,3
 
             guiT.text = time.ToString();
             if (time > 3)
