@@ -70,7 +70,7 @@ public class GM : MonoBehaviour
 			player.GetComponent<AudioSource>().mute = false;
 		
 		if (Input.GetKeyUp(KeyCode.Escape))
-			pause = (pause == true) ? false : true;
+			pause = !pause;
 	}	
 	public void Accident () {
 		dead = true;

@@ -30,7 +30,7 @@ public class ProgressBarCoins : MonoBehaviour
     }
     public void SendCall()
     {
-        persentFactor = (EmptyProgressPosition.width / (100));
+        persentFactor = EmptyProgressPosition.width / 100;
         oldProgress = currentProgress;
 
         if (totalProgress >= persentFactor*100-10)
