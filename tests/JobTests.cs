@@ -1,5 +1,5 @@
 /*
- * One test for each job in the jobs list, then the rules they rest on, run through the game's own
+ * One test for each of the game's jobs, then the rules they rest on, run through the game's own
  * scripts in the example's scenes: load a scene, give input, clicks and frames, and check what the
  * job must give. The engine keeps its state in statics, so the tests run one at a time.
  */
